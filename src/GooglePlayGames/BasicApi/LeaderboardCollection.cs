@@ -1,0 +1,12 @@
+#if UNITY_ANDROID || UNITY_IOS || (UNITY_WP8 && !UNITY_EDITOR) || UNITY_WINRT || UNITY_WP8_1
+
+namespace GooglePlayGames.BasicApi
+{
+    public enum LeaderboardCollection
+    {
+        Public = 1,
+        Social = 2
+    }
+
+}
+#endif
