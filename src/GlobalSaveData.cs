@@ -87,6 +87,11 @@ public class GlobalSaveData : MonoBehaviour {
 
     void OnEnable () {
         DontDestroyOnLoad(gameObject);
+        // First open of the game only: the flag keeps later starts from resetting the save.
+        if (!PlayerPrefsX.GetBool("setInitialState")) {
+            SetGameToNew();
+            PlayerPrefsX.SetBool("setInitialState", true);
+        }
     }
 
     /// <summary>

@@ -33,6 +33,13 @@ public class P_HUDMenuScores : MonoBehaviour
     //general utility methods
     public void OnCloseScores()
     {
+        if(CG.alpha > 0f)
+        {
+            StartCoroutine( AudioManager.I.YieldForButtonSound( delegate
+            {
+                UIManager.I.FadeOutContainers(I.CG);
+            }));
+        }
     }
 
     //Utility for opening pause leaderboard
@@ -56,5 +63,12 @@ public class P_HUDMenuScores : MonoBehaviour
 
     public void OnApplicationExit()
     {
+        if(CG.alpha > 0f)
+        {
+            StartCoroutine( AudioManager.I.YieldForButtonSound( delegate
+            {
+                Application.Quit();
+            }));
+        }
     }
 }

@@ -49,6 +49,7 @@ public class UIManager : MonoBehaviour
     //Call to fade out all the containers in the whole UI
     public void FadeOutAllContainers()
     {
+        FadeOutContainers(FindObjectsOfType<CanvasGroup>());
     }
 
     //Disable and enable the background scene - just to keep things looking clean as a whole scene moves inside these UI menus
