@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -55,6 +58,38 @@ public abstract class GameTest : IDisposable {
 
 	protected static T Field<T>(object target, string name) {
 		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	/// <summary>
+	/// A small local listener standing for the online board, reached through the proxy setting: it
+	/// notes each URL asked and answers with the reply.
+	/// </summary>
+	protected sealed class Board : IDisposable {
+		readonly HttpListener listener = new HttpListener();
+		public readonly List<string> urls = new List<string>();
+		public string reply;
+
+		public Board(string reply) {
+			this.reply = reply;
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			listener.Prefixes.Add("http://+:" + port + "/");
+			listener.Start();
+			HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+			Task.Run(() => {
+				while (listener.IsListening) {
+					HttpListenerContext context = listener.GetContext();
+					lock (urls) urls.Add(context.Request.RawUrl);
+					byte[] body = System.Text.Encoding.UTF8.GetBytes(this.reply);
+					context.Response.OutputStream.Write(body, 0, body.Length);
+					context.Response.Close();
+				}
+			});
+		}
+
+		public void Dispose() { listener.Close(); }
 	}
 
 	public void Dispose() {
