@@ -140,19 +140,7 @@ public static class Scenes {
 		over.bestScoreDigits = Label("BestScore", over.transform, "0");
 		Panel<P_HUDMenuScores>(canvas, false);
 
-		// Three road pieces, each with its checkpoint, disabled until TrackManager places it
-		GameObject[] tracks = new GameObject[3];
-		for (int i = 0; i < tracks.Length; i++) {
-			tracks[i] = Make("Track" + i, null, typeof(SpriteRenderer), typeof(CheckPoint));
-			tracks[i].transform.position = new Vector3(0f, -100f);
-			BoxCollider2D box = tracks[i].AddComponent<BoxCollider2D>();
-			box.size = new Vector2(5f, 1f);
-			box.isTrigger = true;
-			box.enabled = false;
-		}
-		Make("TrackManager", null).AddComponent<TrackManager>().trackPrefabs = tracks;
-
-		// Traffic and victims, pooled off the road
+		// Traffic and victims, pooled off the road (built first, so ObjectManager's Start finds every car in the pool)
 		ObjectManager objects = Make("ObjectManager", null).AddComponent<ObjectManager>();
 		objects.enemyParent = Make("EnemyPool", null).transform;
 		objects.enemyParent.position = new Vector3(20f, 0f);
@@ -184,6 +172,18 @@ public static class Scenes {
 			Set(v, "addHeartAnimation", addHeart);
 			objects.victims.Add(victim);
 		}
+
+		// Three road pieces, each with its checkpoint, disabled until TrackManager places it
+		GameObject[] tracks = new GameObject[3];
+		for (int i = 0; i < tracks.Length; i++) {
+			tracks[i] = Make("Track" + i, null, typeof(SpriteRenderer), typeof(CheckPoint));
+			tracks[i].transform.position = new Vector3(0f, -100f);
+			BoxCollider2D box = tracks[i].AddComponent<BoxCollider2D>();
+			box.size = new Vector2(5f, 1f);
+			box.isTrigger = true;
+			box.enabled = false;
+		}
+		Make("TrackManager", null).AddComponent<TrackManager>().trackPrefabs = tracks;
 
 		// The player's ambulance
 		GameObject player = Make("Player", null, typeof(SpriteRenderer));
