@@ -22,17 +22,27 @@ public static class Program {
 			if (words.Length == 0 || words[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + line.Trim());
 			string rest = words.Length > 1 ? words[1] : "";
-			switch (words[0]) {
-				case "wait":
-					for (int i = (int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Frame); i > 0 && !Engine.quitting; i--) Engine.Step(Frame);
-					break;
-				case "press": Engine.Press(Enum.Parse<KeyCode>(rest)); break;
-				case "click": Click(rest); break;
-				case "enter": UnityEngine.Object.FindObjectsOfType<InputField>().First().text = rest; break;
-				case "show": Show(); break;
-				case "quit": Application.Quit(); break;
-				default: Console.WriteLine("unknown command: " + words[0]); break;
+			try {
+				Run(words[0], rest);
 			}
+			catch (Exception e) {
+				// A failing command or handler is logged, as Unity logs a button's exception; the game goes on.
+				Console.WriteLine(e is TargetInvocationException ? e.InnerException : e);
+			}
+		}
+	}
+
+	static void Run(string command, string rest) {
+		switch (command) {
+			case "wait":
+				for (int i = (int)Math.Round(float.Parse(rest, CultureInfo.InvariantCulture) / Frame); i > 0 && !Engine.quitting; i--) Engine.Step(Frame);
+				break;
+			case "press": Engine.Press(Enum.Parse<KeyCode>(rest)); break;
+			case "click": Click(rest); break;
+			case "enter": UnityEngine.Object.FindObjectsOfType<InputField>().First().text = rest; break;
+			case "show": Show(); break;
+			case "quit": Application.Quit(); break;
+			default: Console.WriteLine("unknown command: " + command); break;
 		}
 	}
 
