@@ -27,7 +27,7 @@ public static class Program {
 			}
 			catch (Exception e) {
 				// A failing command or handler is logged, as Unity logs a button's exception; the game goes on.
-				Console.WriteLine(e is TargetInvocationException ? e.InnerException : e);
+				Console.WriteLine(e is TargetInvocationException ? e.InnerException.ToString() : e.Message);
 			}
 		}
 	}
