@@ -2,8 +2,27 @@
 // an interstitial is ready once requested and used up when shown; each show or hide logs one line.
 using UnityEngine;
 
-public class AdMobAdsManager : MonoBehaviour {
+/// <summary>An interstitial that is ready once requested and used up when shown.</summary>
+public abstract class InterstitialAdsManager : MonoBehaviour {
 	bool interstitialReady;
+	protected abstract string network { get; }
+
+	public void RequestInterstitialAd() {
+		interstitialReady = true;
+	}
+
+	public bool IsInterstitialReady() {
+		return interstitialReady;
+	}
+
+	public void DisplayInterstitialAd() {
+		interstitialReady = false;
+		Debug.Log(network + ": interstitial shown");
+	}
+}
+
+public class AdMobAdsManager : InterstitialAdsManager {
+	protected override string network { get { return "AdMob"; } }
 
 	public void DisplayBannerAd() {
 		Debug.Log("AdMob: banner shown");
@@ -16,36 +35,10 @@ public class AdMobAdsManager : MonoBehaviour {
 	public void DestroyBannerAd() {
 		Debug.Log("AdMob: banner hidden");
 	}
-
-	public void RequestInterstitialAd() {
-		interstitialReady = true;
-	}
-
-	public bool IsInterstitialReady() {
-		return interstitialReady;
-	}
-
-	public void DisplayInterstitialAd() {
-		interstitialReady = false;
-		Debug.Log("AdMob: interstitial shown");
-	}
 }
 
-public class ChartboostAdsManager : MonoBehaviour {
-	bool interstitialReady;
-
-	public void RequestInterstitialAd() {
-		interstitialReady = true;
-	}
-
-	public bool IsInterstitialReady() {
-		return interstitialReady;
-	}
-
-	public void DisplayInterstitialAd() {
-		interstitialReady = false;
-		Debug.Log("Chartboost: interstitial shown");
-	}
+public class ChartboostAdsManager : InterstitialAdsManager {
+	protected override string network { get { return "Chartboost"; } }
 }
 
 public class AmazonAdsManager : MonoBehaviour {
