@@ -89,6 +89,25 @@ public static class Scenes {
 	static void Game() {
 		Transform canvas = Canvas();
 
+		// The player's ambulance, built first so that its Update writes the distance before UIDigits formats it
+		GameObject player = Make("Player", null, typeof(SpriteRenderer));
+		player.tag = "Player";
+		player.layer = 8;
+		player.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 1.6f);
+		Player_Car car = player.AddComponent<Player_Car>();
+		Set(car, "godMode", false);
+		Set(car, "redFlare", Make("RedFlare", player.transform, typeof(SpriteRenderer)));
+		Set(car, "blueFlare", Make("BlueFlare", player.transform, typeof(SpriteRenderer)));
+		Set(car, "sndCrash", Clip("Crash", 1f));
+		Set(car, "sndEngineStart", Clip("EngineStart", 1.5f));
+		Set(car, "sndEngineIdle", Clip("EngineIdle", 2f));
+		Set(car, "sndSiren", Clip("Siren", 2f));
+		GameObject tireTrack = Make("TireTrack", player.transform);
+		tireTrack.transform.localPosition = new Vector3(0f, -0.6875f);
+		TireTrack marks = tireTrack.AddComponent<TireTrack>();
+		marks.car = player.transform;
+		marks.anims = new[] { Animated(Make("TrackLeft", tireTrack.transform), "TireTrack"), Animated(Make("TrackRight", tireTrack.transform), "TireTrack") };
+
 		// Panels, back to front
 		Panel<P_HUDPause>(canvas, true);
 		Panel<P_HUDGameStart>(canvas, true);
@@ -184,24 +203,5 @@ public static class Scenes {
 			box.enabled = false;
 		}
 		Make("TrackManager", null).AddComponent<TrackManager>().trackPrefabs = tracks;
-
-		// The player's ambulance
-		GameObject player = Make("Player", null, typeof(SpriteRenderer));
-		player.tag = "Player";
-		player.layer = 8;
-		player.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 1.6f);
-		Player_Car car = player.AddComponent<Player_Car>();
-		Set(car, "godMode", false);
-		Set(car, "redFlare", Make("RedFlare", player.transform, typeof(SpriteRenderer)));
-		Set(car, "blueFlare", Make("BlueFlare", player.transform, typeof(SpriteRenderer)));
-		Set(car, "sndCrash", Clip("Crash", 1f));
-		Set(car, "sndEngineStart", Clip("EngineStart", 1.5f));
-		Set(car, "sndEngineIdle", Clip("EngineIdle", 2f));
-		Set(car, "sndSiren", Clip("Siren", 2f));
-		GameObject tireTrack = Make("TireTrack", player.transform);
-		tireTrack.transform.localPosition = new Vector3(0f, -0.6875f);
-		TireTrack marks = tireTrack.AddComponent<TireTrack>();
-		marks.car = player.transform;
-		marks.anims = new[] { Animated(Make("TrackLeft", tireTrack.transform), "TireTrack"), Animated(Make("TrackRight", tireTrack.transform), "TireTrack") };
 	}
 }

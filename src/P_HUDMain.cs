@@ -24,15 +24,15 @@ public class P_HUDMain : MonoBehaviour
     {
         if(CG.alpha > 0f)
         {
-            // The start sound plays at once with music volume and looping on, before the button
-            // sound delay.
+            // The start sound plays once with music volume, at once, before the button sound
+            // delay.
             AudioHelper.CreatePlayAudioObject
             (
                 MenuManager.I.startButtonSound,
                 GlobalSaveData.LoadMusicVolume(),
 
                 1f,
-                true,
+                false,
                 "Audio_StartSound"
             );
 

@@ -52,6 +52,8 @@ public class P_HUDPause : MonoBehaviour
     void InGameCountDown()
     {
         UIManager.I.DisplayBackground(false);
+        // The game panel goes back in front of the pause panel that OnPressPause raised.
+        P_HUDGame.I.transform.SetAsLastSibling();
         UIManager.I.FadeInContainer(P_HUDCountDown.I.CG);
         
         // Counts down from 3; play resumes only in the callback, so input stays blocked until it
