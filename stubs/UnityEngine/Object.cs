@@ -42,7 +42,6 @@ namespace UnityEngine {
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types) {
 			this.name = name;
 			transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
@@ -132,7 +131,6 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(string methodName) {
 			return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
 		}
-		public void StopAllCoroutines() { routines.Clear(); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			invokes.Add(new Engine.Invoke { method = methodName, next = Time.time + time, rate = repeatRate });
 		}

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI {
 	public class Graphic : Behaviour {
-		public Color color = Color.white;
+		public Color color = new Color(1f, 1f, 1f);
 	}
 
 	public class Text : Graphic {
