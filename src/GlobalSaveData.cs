@@ -20,8 +20,7 @@ public class GlobalSaveData : MonoBehaviour {
     /// </summary>
     private const int gameMaxLevels = 1;
     /// <summary>
-    /// Indexes up to and including this value are forced unlocked on every save, so with 1, indexes
-    /// 0 and 1 always count as unlocked once that loop reaches them.
+    /// Levels 1 up to this number are forced unlocked on every save.
     /// </summary>
     private const int gameDefaultLevelsUnlocked = 1;
     #endregion
@@ -50,7 +49,7 @@ public class GlobalSaveData : MonoBehaviour {
     /// </summary>
     private const int playerMaxCharacters = 1;
     /// <summary>
-    /// Indexes up to and including this value are forced unlocked on every save, as with the level
+    /// Characters 1 up to this number are forced unlocked on every save, as with the level
     /// defaults.
     /// </summary>
     private const int playerDefaultCharactersUnlocked = 1;
@@ -230,13 +229,12 @@ public class GlobalSaveData : MonoBehaviour {
     /// </summary>
     internal static void SaveGameLevelUnLocked(bool value, int levelNumber) {
         for (int i = 0; i < gameMaxLevels; i++) {
-            if (i <= gameDefaultLevelsUnlocked) {
-                // The key is the prefix plus the index, for example "GAME_LEVELS_UNLOCKED0".
-                EncryptPrefs.SetBool(gameLevelsUnLocked + i, true);
+            if (i < gameDefaultLevelsUnlocked) {
+                // Index i is level i + 1, and the key is the prefix plus the level number, for
+                // example "GAME_LEVELS_UNLOCKED1", as LoadGameLevelUnLocked reads it.
+                EncryptPrefs.SetBool(gameLevelsUnLocked + (i + 1), true);
             }
             else if (i == levelNumber - 1) {
-                // The key uses levelNumber, not i, so level 3 is matched at i == 2 but written as
-                // "GAME_LEVELS_UNLOCKED3".
                 EncryptPrefs.SetBool(gameLevelsUnLocked + levelNumber, value);
             }
         }
@@ -454,8 +452,8 @@ public class GlobalSaveData : MonoBehaviour {
     /// </summary>
     internal static void SavePlayerCharacterUnLocked(bool value, int characterNumber) {
         for (int i = 0; i < playerMaxCharacters; i++) {
-            if (i <= playerDefaultCharactersUnlocked) {
-                EncryptPrefs.SetBool(playerCharactersUnLocked + i, true);
+            if (i < playerDefaultCharactersUnlocked) {
+                EncryptPrefs.SetBool(playerCharactersUnLocked + (i + 1), true);
             }
             else if (i == characterNumber - 1) {
                 EncryptPrefs.SetBool(playerCharactersUnLocked + characterNumber, value);
