@@ -34,7 +34,7 @@ public class HighScore : MonoBehaviour {
 	private IEnumerator LoadScores() {
 		// The wait comes before the GPGS manager is looked up.
 		yield return new WaitForSeconds(1f);
-		GPGSManager gpgsManager = GameObject.FindGameObjectWithTag("GPGSManager").GetComponent<GPGSManager>();
+		GPGSManager gpgsManager = GameObject.FindGameObjectWithTag("GPGSManager")?.GetComponent<GPGSManager>();
 		if (gpgsManager) { gpgsManager.UpdateLeaderboardScore(gpgsManager.GetLeaderboardID(0), P_HUDGame.I.GetGameScore()); }
 	}
 

@@ -22,8 +22,9 @@ public class LeaderboardManager : MonoBehaviour {
     
 	void OnEnable () {
 		if (I != null) {
-			// A duplicate destroys itself but still falls through to the download below.
+			// A duplicate destroys itself and leaves the download to the kept instance.
 			DestroyImmediate(gameObject);
+			return;
 		}
 		else {
 			I = this;

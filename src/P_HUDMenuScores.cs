@@ -51,7 +51,7 @@ public class P_HUDMenuScores : MonoBehaviour
             {
                 // Found by tag each time, so it works even when GPGSManager.I is not set in this
                 // scene.
-                GPGSManager GPGSMan = GameObject.FindGameObjectWithTag("GPGSManager").GetComponent<GPGSManager>();
+                GPGSManager GPGSMan = GameObject.FindGameObjectWithTag("GPGSManager")?.GetComponent<GPGSManager>();
                 // Unity object truth test, which is false for missing or destroyed components.
                 if(GPGSMan)
                 {

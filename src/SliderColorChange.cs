@@ -83,8 +83,8 @@ public class SliderColorChange : MonoBehaviour {
     }
 
     /// <summary>
-    /// Loops until some other code clears displayLowFuel; the check runs after each toggle, so the
-    /// text always ends hidden.
+    /// Loops until some other code clears displayLowFuel; the text then ends hidden, or shown when
+    /// the tank ran empty.
     /// </summary>
     IEnumerator FlashFuelText()
     {
@@ -97,7 +97,7 @@ public class SliderColorChange : MonoBehaviour {
             if (displayLowFuel == false) break;
             yield return new WaitForSeconds(0.5f);
         }
-        lowFuelText.SetActive(false);
+        lowFuelText.SetActive(P_HUDGame.I.gameOver);
     }
 
     // Update is called once per frame
