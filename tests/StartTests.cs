@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : GameTest {
 	[Fact]
-	public void Job01_Start_LoadsMenuPlaysMusicSavesDefaultsAndKeepsBestScore() {
+	public void Start_LoadsMenuPlaysMusicSavesDefaultsAndKeepsBestScore() {
 		Wait(0.2f);
 		Assert.Equal("Menu", Engine.sceneName);
 		Assert.True(P_HUDLoading.masterMusic.GetComponent<AudioSource>().isPlaying);

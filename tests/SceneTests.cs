@@ -7,10 +7,10 @@ using UnityEngine.UI;
 using Xunit;
 using static GlobalSaveData;
 
-/// <summary>One test for each of the jobs 2 to 15 of DESIGN.md, through the host's scenes.</summary>
-public class JobTests : GameTest {
+/// <summary>One test for each thing the game does past its start, through the host's scenes.</summary>
+public class SceneTests : GameTest {
 	[Fact]
-	public void Job02_MenuPanels_OpenAndCloseAndExitQuits() {
+	public void MenuPanels_OpenAndCloseAndExitQuits() {
 		Wait(0.2f);
 		float[] Shown() => new[] { P_HUDMain.I.CG.alpha, P_HUDInfo.I.CG.alpha, P_HUDTutorial1.I.CG.alpha, P_HUDCredits.I.CG.alpha, P_HUDAchievements.I.CG.alpha };
 		P_HUDMain.I.OnPressInfo();
@@ -45,7 +45,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job03_Play_FromTheMenuToTheGame() {
+	public void Play_FromTheMenuToTheGame() {
 		Wait(0.2f);
 		P_HUDMain.I.OnPressPlay();
 		Wait(0.3f);
@@ -67,7 +67,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job04_CountDown_ThenTheCarDrivesAndTheScoreRisesWithCommas() {
+	public void CountDown_ThenTheCarDrivesAndTheScoreRisesWithCommas() {
 		Wait(0.2f);
 		SceneManager.LoadScene("Game");
 		Wait(0.1f);
@@ -91,7 +91,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job05_Lanes_KeysAndButtonsMoveTheCarWithinFourLanes() {
+	public void Lanes_KeysAndButtonsMoveTheCarWithinFourLanes() {
 		StartRun();
 		Player_Car car = Find<Player_Car>();
 		Assert.Equal(0.64f, car.transform.position.x);
@@ -112,7 +112,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job06_EndlessRoad_CheckpointsChainPlaceRecycleAndSpeedUp() {
+	public void EndlessRoad_CheckpointsChainPlaceRecycleAndSpeedUp() {
 		StartRun();
 		ObjectManager.I.ToggleEnemyColliders(false);
 		GameObject[] road = TrackManager.I.trackPrefabs;
@@ -139,7 +139,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job07_Fuel_DrainsRecoloursWarnsAndEmptyEndsTheRun() {
+	public void Fuel_DrainsRecoloursWarnsAndEmptyEndsTheRun() {
 		Wait(0.2f);
 		SaveGameBestScore(1000);
 		StartRun();
@@ -168,7 +168,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job08_VictimsRefillFuelUpToFull_HornsPlayNearTraffic() {
+	public void VictimsRefillFuelUpToFull_HornsPlayNearTraffic() {
 		StartRun();
 		// Seed 7 leaves this lane free, beside the first car ahead.
 		Steer(-0.64f);
@@ -192,7 +192,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job09_Crash_SavesScoreShowsGameOverAndAnInterstitial() {
+	public void Crash_SavesScoreShowsGameOverAndAnInterstitial() {
 		Wait(0.2f);
 		SaveGameBestScore(1000);
 		StartRun();
@@ -218,7 +218,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job10_NewBest_FlashesThenPostsOrSkips() {
+	public void NewBest_FlashesThenPostsOrSkips() {
 		StartRun();
 		Crash();
 		Assert.Equal(1f, P_HUDBestScore.I.CG.alpha);
@@ -247,7 +247,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job11_OnlineBoard_SubmitsDownloadsAndRetries() {
+	public void OnlineBoard_SubmitsDownloadsAndRetries() {
 		using (Board board = new Board("123_Ann|50\n456_Bob|20\n")) {
 			StartRun();
 			Assert.Equal(50, LeaderboardManager.I.GetBestScore());
@@ -277,7 +277,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job12_Pause_ContinueWithCountDown_TimeScalePause_ScoresFromPause() {
+	public void Pause_ContinueWithCountDown_TimeScalePause_ScoresFromPause() {
 		StartRun();
 		Player_Car car = Find<Player_Car>();
 		// Whether the pause panel is drawn over the game panel (later siblings draw on top).
@@ -319,7 +319,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job13_RestartAndMenu_FromGameOverAndGame_PlayGamesBoardFromMenu() {
+	public void RestartAndMenu_FromGameOverAndGame_PlayGamesBoardFromMenu() {
 		Wait(0.2f);
 		SaveGameBestScore(1000);
 		StartRun();
@@ -356,7 +356,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job14_Ads_BannerAndEveryThirdInterstitialInTurn_NoneWithNoAds() {
+	public void Ads_BannerAndEveryThirdInterstitialInTurn_NoneWithNoAds() {
 		StartRun();
 		Assert.Contains("AdMob: banner shown", log.ToString());
 		AdManager ads = Find<AdManager>();
@@ -389,7 +389,7 @@ public class JobTests : GameTest {
 	}
 
 	[Fact]
-	public void Job15_SaveData_EveryPairKeptEncryptedOverRestarts() {
+	public void SaveData_EveryPairKeptEncryptedOverRestarts() {
 		Wait(0.2f);
 		var pairs = new (Action save, Func<object> load, object saved)[] {
 			(() => SaveGameLevel(2), () => LoadGameLevel(), 2),
