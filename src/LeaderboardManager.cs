@@ -55,8 +55,7 @@ public class LeaderboardManager : MonoBehaviour {
         username = Regex.Replace(username, @"\s+", ""); // remove blank spaces from username
 
         if (username.Contains("_")) {
-            string genChar = "_"; // dreamlo.com cannot read an '_' as a valid entry to the database
-            username = username.Replace(genChar, string.Empty);
+            username = username.Replace("_", string.Empty); // dreamlo.com cannot read an '_' as a valid entry to the database
         }
 
         // The cast always gives 0 except when Random.value returns exactly 1, and the value is
