@@ -220,7 +220,7 @@ public class GlobalSaveData : MonoBehaviour {
     /// <summary>
     ///   <para> Loads Game Best Currency.</para>
     /// </summary>
-    internal static int LoadBestGameCurrency() {
+    internal static int LoadGameBestCurrency() {
         return EncryptPrefs.GetInt(gameBestCurrency);
     }
 

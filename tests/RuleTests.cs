@@ -14,7 +14,7 @@ public class SaveDataRules : GameTest {
 			(v => GlobalSaveData.SaveGameScore(v), () => GlobalSaveData.LoadGameScore(), 0f),
 			(v => GlobalSaveData.SaveGameBestScore(v), () => GlobalSaveData.LoadGameBestScore(), 0f),
 			(v => GlobalSaveData.SaveGameCurrency(v), () => GlobalSaveData.LoadGameCurrency(), 0f),
-			(v => GlobalSaveData.SaveGameBestCurrency(v), () => GlobalSaveData.LoadBestGameCurrency(), 0f),
+			(v => GlobalSaveData.SaveGameBestCurrency(v), () => GlobalSaveData.LoadGameBestCurrency(), 0f),
 			(v => GlobalSaveData.SavePlayerHealth(v), () => GlobalSaveData.LoadPlayerHealth(), 0f),
 			(v => GlobalSaveData.SavePlayerXP(v), () => GlobalSaveData.LoadPlayerXP(), 0f),
 			(v => GlobalSaveData.SavePlayerBestXP(v), () => GlobalSaveData.LoadPlayerBestXP(), 0f),

@@ -397,7 +397,7 @@ public class SceneTests : GameTest {
 			(() => SaveGameScore(4), () => LoadGameScore(), 4),
 			(() => SaveGameBestScore(5), () => LoadGameBestScore(), 5),
 			(() => SaveGameCurrency(6), () => LoadGameCurrency(), 6),
-			(() => SaveGameBestCurrency(7), () => LoadBestGameCurrency(), 7),
+			(() => SaveGameBestCurrency(7), () => LoadGameBestCurrency(), 7),
 			(() => SaveGameLevelUnLocked(true, 1), () => LoadGameLevelUnLocked(1), true),
 			(() => SavePowerupGeneric(8), () => LoadPowerupGeneric(), 8),
 			(() => SavePowerupGenericLevel(1.5f), () => LoadPowerupGenericLevel(), 1.5f),
